@@ -1,0 +1,11 @@
+namespace AnimationOrTween
+{
+	/// <summary>
+	/// DoNothing is 0, the default value.
+	/// </summary>
+	public enum EnableCondition
+	{
+		DoNothing,
+		EnableThenPlay
+	}
+}

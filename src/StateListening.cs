@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class StateListening : BasicState {
+
+    private EPhases Phase;
+
+    public StateListening(Zombie target, int id) : base(target, id)
+    {
+        target.model.animation.CrossFade("hearing_start");
+        Phase = EPhases.PHASE_IN;
+    }
+
+    public override int Update()
+    {
+        // Leaves at once once recording stops, in any phase, so the inner check and the outro are
+        // reached only if the value changes between these two reads.
+        if (!MusicController.Instance.IsRecording)
+            return 0;
+        switch (Phase)
+        {
+            case EPhases.PHASE_IN:
+                {
+                    // The loop starts once the intro animation stops.
+                    if (!target.animation.isPlaying)
+                    {
+                        target.animation.CrossFade("hearing_loop");
+                        Phase = EPhases.PHASE_LOOP;
+                    }
+                    return id;
+                }
+            case EPhases.PHASE_LOOP:
+                {
+                    if (!MusicController.Instance.IsRecording)
+                    {
+                        target.animation.CrossFade("hearing_end");
+                        Phase = EPhases.PHASE_OUT;
+                    }
+                    return id;
+                }
+            case EPhases.PHASE_OUT:
+                {
+                    if (!target.animation.isPlaying)
+                    {
+                        // The state ends once the outro has finished playing.
+                        return 0;
+                    }
+                    return id;
+                }
+        }
+        return id;
+    }
+
+    private enum EPhases { PHASE_IN, PHASE_LOOP, PHASE_OUT }
+}
