@@ -15,7 +15,6 @@ public static class AudioRecorderAndroidManager
         stopRecordingFinishedEvent = null;
         startRecordingFailedEvent = null;
         stopRecordingFailedEvent = null;
-        AudioRecorderAndroid.path = null;
     }
 
     internal static void StopFinished(string path) { stopRecordingFinishedEvent?.Invoke(path); }

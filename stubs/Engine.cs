@@ -24,6 +24,7 @@ namespace UnityEngine
             Input.Reset();
             Application.RegisterLogCallback(null);
             AudioRecorderAndroidManager.Reset();
+            AudioRecorderAndroid.path = null;
         }
 
         public static void Step(float deltaTime)
