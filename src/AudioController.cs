@@ -39,7 +39,7 @@ public class GameSound
         src = source;
         audioQueue.Clear();
         // Clips are queued in list order; an empty Sounds list queues nothing, so PlayNext returns
-        // false at once unless Loop is set.
+        // false at once.
         Sounds.ForEach(p => audioQueue.Enqueue(p));
         PlayNext();
         return this;
@@ -73,10 +73,9 @@ public class GameSound
             src.Play();
             return true;
         }
-        else if (Loop)
+        else if (Loop && Sounds.Count > 0)
         {
-            // Looping refills the queue from Sounds and starts again from its first clip; with
-            // Loop set and an empty Sounds list this recurses without end.
+            // Looping refills the queue from Sounds and starts again from its first clip.
             Play(src);
             return true;
         }
@@ -143,6 +142,7 @@ public class AudioController : MonoBehaviour
     /// <param name="soundName">sound to play by name.</param>
     public void Play(string soundName)
     {
+        isEnabled = false;
         GameSounds.Find(p => p.Name == soundName).Play(ASource);
     }
 

@@ -80,7 +80,8 @@ public class ConsoleLogger : MonoBehaviour {
     }
     void HandleLog(string logString, string stackTrace, LogType type) {
         // Each message is appended in full with its stack trace; the file is never trimmed, so it
-        // grows for the whole run.
-        File.AppendAllText(logFile, "----------------Log Message--------------\r\n" + logString + "\r\n----------------Stack Trace--------------\r\n" + stackTrace + "\r\n=====================================\r\n\r\n");
+        // grows for the whole run. Messages before Start has chosen the file are not kept.
+        if (logFile != null)
+            File.AppendAllText(logFile, "----------------Log Message--------------\r\n" + logString + "\r\n----------------Stack Trace--------------\r\n" + stackTrace + "\r\n=====================================\r\n\r\n");
     }
 }

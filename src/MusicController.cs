@@ -41,8 +41,9 @@ public class MusicController : MonoBehaviour {
     {
         Debug.Log("Delete Rec");
         // SoundFileName is left unchanged, so a later PlayRecording still tries the deleted path
-        // and reaches OnFail.
-        System.IO.File.Delete(SoundFileName);
+        // and reaches OnFail. Nothing is deleted before a recording has finished.
+        if (!string.IsNullOrEmpty(SoundFileName))
+            System.IO.File.Delete(SoundFileName);
         Output += "Deleting...\n";
     }
     public void StartRecording() 

@@ -12,9 +12,8 @@ public class StateListening : BasicState {
 
     public override int Update()
     {
-        // Leaves at once once recording stops, in any phase, so the inner check and the outro are
-        // reached only if the value changes between these two reads.
-        if (!MusicController.Instance.IsRecording)
+        // Leaves at once if recording stops during the intro; in the loop the outro plays first.
+        if (!MusicController.Instance.IsRecording && Phase == EPhases.PHASE_IN)
             return 0;
         switch (Phase)
         {

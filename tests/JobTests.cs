@@ -356,6 +356,8 @@ public class JobTests
         Run(2.7f);
         Assert.Equal("hello1", sounds.ASource.clip.name);
         sounds.Stop();
+        sounds.GameSounds.Add(new GameSound { Name = "silence", Loop = true });
+        sounds.PlayQueued("silence");
         Run(1.1f);
         Assert.False(sounds.ASource.isPlaying);
         sounds.PlayRandom("hello");
@@ -396,6 +398,7 @@ public class JobTests
         Assert.Contains("hello log", File.ReadAllText(file));
         Assert.Contains("LogFile: MM_NDRD_0.log", Engine.Labels);
         Scene.Build();
+        Debug.Log("logged before the logger's Start");
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "MM_NDRD_0.log"), "");
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "MM_NDRD_1.log"), "");
         Run(0.1f);
