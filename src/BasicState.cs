@@ -6,7 +6,7 @@ public class BasicState
 	// States for main state machine
 	public const int ST_NONE = -1;
 	/// <summary>
-	/// ST_IDLE is 0, so ChangeState(0) anywhere means idle; 8, 10 and 11 have no state.
+	/// ST_IDLE is 0; ids 8, 10 and 11 have no state.
 	/// </summary>
 	public const int ST_IDLE = 0;
 	public const int ST_SLEEP = 1;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ButtonController : MonoBehaviour {
     public GameObject Lock;
-    public int BasicStateNumber = -1;
+    public int BasicStateNumber = BasicState.ST_NONE;
 
     void OnClick () {
         

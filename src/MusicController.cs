@@ -71,8 +71,8 @@ public class MusicController : MonoBehaviour {
         Debug.Log("Finish Rec: "+_message);
         Output += "Finish record\n";
         IsRecording = false;
-        // State 0 is ST_IDLE; a finished recording returns the character to idle.
-        Zombie.Instance.ChangeState(0);
+        // A finished recording returns the character to idle.
+        Zombie.Instance.ChangeState(BasicState.ST_IDLE);
     }
 
     public void PlayRecording()
@@ -104,7 +104,7 @@ public class MusicController : MonoBehaviour {
     {
         Debug.Log("Fail After Rec: "+_message);
         Output+="Fail after record\n";
-        Zombie.Instance.ChangeState(0);
+        Zombie.Instance.ChangeState(BasicState.ST_IDLE);
         IsRecording = false;
     }
     public void OnSuccess(AudioClip _clip)

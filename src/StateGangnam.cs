@@ -42,8 +42,8 @@ public class StateGangnam : BasicState {
                 {
                     if (!target.animation.isPlaying)
                     {
-                        // Returning 0 asks the caller to leave this state.
-                        return 0;
+                        // Returning ST_IDLE asks the caller to leave this state.
+                        return ST_IDLE;
                     }
                     return id;
                 }

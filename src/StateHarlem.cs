@@ -18,7 +18,7 @@ public class StateHarlem : BasicState {
         {
             MusicController.Instance.StopPlaying();
             Harlem.Instance.Finish();
-            return 0;
+            return ST_IDLE;
         }
         return id;
     }

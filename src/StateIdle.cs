@@ -21,9 +21,9 @@ public class StateIdle : BasicState {
 
     public override int Update()
     {
-		// Once the wait runs out, state 2 is requested every frame until the caller switches.
+		// Once the wait runs out, ST_ACTION is requested every frame until the caller switches.
 		if (beforeAction <= 0)
-			return 2;//random actions
+			return ST_ACTION;//random actions
 		beforeAction -= Time.deltaTime;
         RaycastHit hit;
         if (Input.GetMouseButtonDown(0) &&
@@ -54,7 +54,7 @@ public class StateIdle : BasicState {
                 target.isScrolling = true;
                 // Ragdoll drag hands over with dragging already on, so StateRagdoll follows the
                 // cursor from the first frame.
-                return 13;
+                return ST_RAGDOLL;
             }
             if (hit.transform.name == "LeftSlapActivator")
             {
@@ -73,7 +73,7 @@ public class StateIdle : BasicState {
             if (itchClicked && Vector3.Distance(OldMouse, Input.mousePosition) > 50.0f)
             {
                 itchClicked = false;
-                return 12; //tickling
+                return ST_ITCH; //tickling
             }
             if (leftSlapClicked)
             {
@@ -82,7 +82,7 @@ public class StateIdle : BasicState {
                 if (OldMouse.x - Input.mousePosition.x < -20.0f)
                 {
                     leftSlapClicked = false;
-                    return 14;
+                    return ST_SLAPLEFT;
                 }
             }
             if (rightSlapClicked)
@@ -91,7 +91,7 @@ public class StateIdle : BasicState {
                 if (OldMouse.x - Input.mousePosition.x > 20.0f)
                 {
                     rightSlapClicked = false;
-                    return 15;
+                    return ST_SLAPRIGHT;
                 }
             }
         }

@@ -14,7 +14,7 @@ public class StateListening : BasicState {
     {
         // Leaves at once if recording stops during the intro; in the loop the outro plays first.
         if (!MusicController.Instance.IsRecording && Phase == EPhases.PHASE_IN)
-            return 0;
+            return ST_IDLE;
         switch (Phase)
         {
             case EPhases.PHASE_IN:
@@ -41,7 +41,7 @@ public class StateListening : BasicState {
                     if (!target.animation.isPlaying)
                     {
                         // The state ends once the outro has finished playing.
-                        return 0;
+                        return ST_IDLE;
                     }
                     return id;
                 }

@@ -48,10 +48,10 @@ public class StateRagdoll : BasicState {
             timeToDeactivate -= Time.deltaTime;
             if (timeToDeactivate <= 0)
             {
-                // Tools are restored before Ragdoll is called and the state returns to 0.
+                // Tools are restored before Ragdoll is called and the state returns ST_IDLE.
                 target.Tools.ForEach(p => p.SetActiveRecursively(true));
                 target.Ragdoll();
-                return 0;
+                return ST_IDLE;
             }
         }
         return id;

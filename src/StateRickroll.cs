@@ -18,7 +18,7 @@ public class StateRickroll : BasicState {
             MusicController.Instance.StopPlaying();
             for (int i = 0; i < 4; ++i)
                 target.ModelMeshRenderers[i].enabled = i < 2;
-            return 0;
+            return ST_IDLE;
         }
         return id;
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sleep cycle: play the start clip, loop until the screen is touched, then play the end clip and
-/// report state 0.
+/// report ST_IDLE.
 /// </summary>
 public class StateSleep : BasicState
 {
@@ -13,7 +13,7 @@ public class StateSleep : BasicState
 	}
 
 	/// <summary>
-	/// Returns this.id while the state should stay active, and 0 once it has finished.
+	/// Returns this.id while the state should stay active, and ST_IDLE once it has finished.
 	/// </summary>
 	public override int Update()
 	{
@@ -25,7 +25,7 @@ public class StateSleep : BasicState
 			// cross-faded on target.animation.
 			if (!this.target.model.animation.isPlaying)
 			{
-				return 0;
+				return ST_IDLE;
 			}
 			break;
 		case StateSleep.EPhases.PHASE_IDLE:

@@ -9,13 +9,13 @@ public class StateTalking : BasicState
 
 	public override int Update()
 	{
-		// When the audio stops, the play and stop buttons are swapped back and state 0 is
+		// When the audio stops, the play and stop buttons are swapped back and ST_IDLE is
 		// returned.
 		if (!MusicController.Instance.Source.isPlaying)
 		{
 			Zombie.Instance.PlayButton.SetActiveRecursively(true);
 			Zombie.Instance.StopButton.SetActiveRecursively(false);
-			return 0;
+			return ST_IDLE;
 		}
 		return this.id;
 	}
