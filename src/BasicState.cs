@@ -47,7 +47,7 @@ public class BasicState
 		if (!target.model.animation.isPlaying)
 		{
 			Complete();
-			return (int)BasicState.ST_IDLE;
+			return BasicState.ST_IDLE;
 		}
 		
 		return id;
@@ -75,21 +75,21 @@ public class BasicState
 		// Ids without a case, such as ST_NONE or 8, return null, and callers must handle that.
 		switch (id)
 		{
-		case (int)BasicState.ST_IDLE: return new StateIdle(target, id);
-		case (int)BasicState.ST_SLEEP: return new StateSleep(target, id);
-		case (int)BasicState.ST_ACTION: return new StateAction(target, id);
-		case (int)BasicState.ST_LISTENING: return new StateListening(target, id);
-		case (int)BasicState.ST_TALKING: return new StateTalking(target, id);
-        case (int)BasicState.ST_ANGRY: return new StateAngry(target, id);
-		case (int)BasicState.ST_STRIP: return new StateStrip(target, id);
-        case (int)BasicState.ST_ITCH: return new StateItch(target, id);    
-        case (int)BasicState.ST_RAGDOLL: return new StateRagdoll(target, id);    
-        case (int)BasicState.ST_SLAPLEFT: return new StateSlapLeft(target, id);
-        case (int)BasicState.ST_SLAPRIGHT: return new StateSlapRight(target, id);
-        case (int)BasicState.ST_GANGNAM: return new StateGangnam(target, id);
-        case (int)BasicState.ST_HARLEM: return new StateHarlem(target, id);
-        case (int)BasicState.ST_MOONWALK: return new StateMoonwalk(target, id);
-        case (int)BasicState.ST_RICKROLL: return new StateRickroll(target, id);
+		case BasicState.ST_IDLE: return new StateIdle(target, id);
+		case BasicState.ST_SLEEP: return new StateSleep(target, id);
+		case BasicState.ST_ACTION: return new StateAction(target, id);
+		case BasicState.ST_LISTENING: return new StateListening(target, id);
+		case BasicState.ST_TALKING: return new StateTalking(target, id);
+        case BasicState.ST_ANGRY: return new StateAngry(target, id);
+		case BasicState.ST_STRIP: return new StateStrip(target, id);
+        case BasicState.ST_ITCH: return new StateItch(target, id);    
+        case BasicState.ST_RAGDOLL: return new StateRagdoll(target, id);    
+        case BasicState.ST_SLAPLEFT: return new StateSlapLeft(target, id);
+        case BasicState.ST_SLAPRIGHT: return new StateSlapRight(target, id);
+        case BasicState.ST_GANGNAM: return new StateGangnam(target, id);
+        case BasicState.ST_HARLEM: return new StateHarlem(target, id);
+        case BasicState.ST_MOONWALK: return new StateMoonwalk(target, id);
+        case BasicState.ST_RICKROLL: return new StateRickroll(target, id);
 		}
 		
 		return null;
@@ -102,20 +102,20 @@ public class BasicState
         // -10 is the "more apps" button id from ButtonController, not a state.
         case -10:
             return "MoreGames";
-		case (int)BasicState.ST_SLEEP: return "Sleep";
+		case BasicState.ST_SLEEP: return "Sleep";
 
-        case (int)BasicState.ST_LISTENING: return "Record";
-        case (int)BasicState.ST_TALKING: return "Play";
-        case (int)BasicState.ST_STRIP: return "Strip";
-        case (int)BasicState.ST_ANGRY: return "Angry";
-            case (int)BasicState.ST_MOONWALK: return "Moonwalk";    
-            case (int)BasicState.ST_RICKROLL: return "RickRoll";
-            case (int)BasicState.ST_ITCH: return "Itch";
-            case (int)BasicState.ST_RAGDOLL: return "Ragdoll";
-            case (int)BasicState.ST_SLAPLEFT: return "SlapLeft";
-            case (int)BasicState.ST_SLAPRIGHT: return "SlapRight";
-            case (int)BasicState.ST_GANGNAM: return "Gangnam";
-            case (int)BasicState.ST_HARLEM: return "Harlem";
+        case BasicState.ST_LISTENING: return "Record";
+        case BasicState.ST_TALKING: return "Play";
+        case BasicState.ST_STRIP: return "Strip";
+        case BasicState.ST_ANGRY: return "Angry";
+            case BasicState.ST_MOONWALK: return "Moonwalk";    
+            case BasicState.ST_RICKROLL: return "RickRoll";
+            case BasicState.ST_ITCH: return "Itch";
+            case BasicState.ST_RAGDOLL: return "Ragdoll";
+            case BasicState.ST_SLAPLEFT: return "SlapLeft";
+            case BasicState.ST_SLAPRIGHT: return "SlapRight";
+            case BasicState.ST_GANGNAM: return "Gangnam";
+            case BasicState.ST_HARLEM: return "Harlem";
         }
         // Ids without a name, such as ST_IDLE and ST_ACTION, come back as their number, e.g. "2".
         return stateNum.ToString();

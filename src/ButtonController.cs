@@ -16,7 +16,7 @@ public class ButtonController : MonoBehaviour {
             {
                 EtceteraAndroid.showAlert("Unlock animations","Would you like to unlock all animations for 0.99$ ?","Yes","No");
             }
-            else if(Zombie.Instance.currentState.id==(int)BasicState.ST_IDLE)
+            else if(Zombie.Instance.currentState.id==BasicState.ST_IDLE)
             {
                 // States listed in NonTrackedStates still change state but send no analytics
                 // event.

@@ -117,7 +117,7 @@ public class MusicController : MonoBehaviour {
         Source.pitch = 1.4f;
         Source.Play();
         // Talking stays active while the clip plays.
-        Zombie.Instance.ChangeState((int)BasicState.ST_TALKING);
+        Zombie.Instance.ChangeState(BasicState.ST_TALKING);
         IsRecording = false;
     }
 
