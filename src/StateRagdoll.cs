@@ -18,8 +18,7 @@ public class StateRagdoll : BasicState {
             // A click on the body attaches the spring-joint dummy to the rigidbody that was hit.
             if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 10000.0f, Zombie.Instance.ZombieMask))
             {
-                Vector3 v = hit.point;
-                target.dummy.position = v;
+                target.dummy.position = hit.point;
                 target.dummy.GetComponent<SpringJoint>().connectedBody = hit.rigidbody;
                 target.dummy.gameObject.SetActiveRecursively(true);
                 target.isScrolling = true;

@@ -8,7 +8,7 @@ public class StateSleep : BasicState
 {
 	public StateSleep(Zombie target, int id) : base(target, id)
 	{
-		this.Phase = StateSleep.EPhases.PHASE_IN;
+		this.Phase = EPhases.PHASE_IN;
 		this.target.animation.CrossFade("sleep_start");
 	}
 
@@ -17,10 +17,9 @@ public class StateSleep : BasicState
 	/// </summary>
 	public override int Update()
 	{
-		StateSleep.EPhases phase = this.Phase;
-		switch (phase)
+		switch (this.Phase)
 		{
-		case StateSleep.EPhases.PHASE_OUT:
+		case EPhases.PHASE_OUT:
 			// The phases progress by the model's animation stopping, while the clips are
 			// cross-faded on target.animation.
 			if (!this.target.model.animation.isPlaying)
@@ -28,18 +27,18 @@ public class StateSleep : BasicState
 				return ST_IDLE;
 			}
 			break;
-		case StateSleep.EPhases.PHASE_IDLE:
+		case EPhases.PHASE_IDLE:
 			if (Input.GetMouseButton(0))
 			{
 				MusicController.Instance.StopPlaying();
-				this.Phase = StateSleep.EPhases.PHASE_OUT;
+				this.Phase = EPhases.PHASE_OUT;
 				this.target.animation.CrossFade("sleep_end");
 			}
 			break;
-		case StateSleep.EPhases.PHASE_IN:
+		case EPhases.PHASE_IN:
 			if (!this.target.model.animation.isPlaying)
 			{
-				this.Phase = StateSleep.EPhases.PHASE_IDLE;
+				this.Phase = EPhases.PHASE_IDLE;
 				this.target.animation.CrossFade("sleep_loop");
 			}
 			break;
@@ -47,7 +46,7 @@ public class StateSleep : BasicState
 		return this.id;
 	}
 
-	private StateSleep.EPhases Phase;
+	private EPhases Phase;
 
 	public enum EPhases
 	{
