@@ -13,7 +13,7 @@ public static class Scene
         string data = Directory.CreateTempSubdirectory("zombie").FullName;
         Application.dataPath = data;
         Application.persistentDataPath = data;
-        Directory.CreateDirectory(MusicController.GetDataPatch());
+        Directory.CreateDirectory(MusicController.GetDataPath());
 
         new GameObject("Logger").AddComponent<ConsoleLogger>();
         GameObject camera = new GameObject("Main Camera");

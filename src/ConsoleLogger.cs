@@ -17,14 +17,14 @@ public class ConsoleLogger : MonoBehaviour {
         // Probes MM_NDRD_0.log, MM_NDRD_1.log and so on until a name is free, so each run writes a
         // fresh file; if files 0 to 2 exist, logFile ends as MM_NDRD_3.log.
         do {    
-            logFile = GetDataPatch() + "/MM_NDRD_" + i + ".log";
+            logFile = GetDataPath() + "/MM_NDRD_" + i + ".log";
             i++;
         } while(File.Exists(logFile));
         // After the loop i is one past the chosen index, so i-1 is the free file's number.
         filename=(i-1).ToString();
         Debug.Log(logFile);
 	}
-    private string GetDataPatch()
+    private string GetDataPath()
     {   
         string result = null;
         switch (Application.platform)
@@ -69,7 +69,7 @@ public class ConsoleLogger : MonoBehaviour {
     IEnumerator sendlog() {
         WWWForm form = new WWWForm();
         // Reads the whole current log file into memory before upload.
-        form.AddBinaryData("logfile", File.ReadAllBytes(GetDataPatch() +  "/MM_NDRD_" + filename + ".log"),"MM_NDRD_"+filename, "text/plain");
+        form.AddBinaryData("logfile", File.ReadAllBytes(GetDataPath() +  "/MM_NDRD_" + filename + ".log"),"MM_NDRD_"+filename, "text/plain");
         WWW req = new WWW("http://logs.example/MMLog.php", form);
         yield return req;
         Debug.Log(req.text);

@@ -27,13 +27,13 @@ public class MenuItemResizer : MonoBehaviour
             // factor is 1 at the centre and 0 at MaxPos away, and goes negative beyond that, so
             // Lerp clamps the result to the far value.
             float factor = 1 - Mathf.Abs(tr.localPosition.x + i * Step) / MaxPos;
-            float ra = Mathf.Lerp(0.55f, 0.8f, factor);
+            float scale = Mathf.Lerp(0.55f, 0.8f, factor);
             float pos = Mathf.Lerp(13, 0.0f, factor);
-            Elements[i].localScale = new Vector3(ra, ra, ra);
+            Elements[i].localScale = new Vector3(scale, scale, scale);
             Elements[i].localPosition = new Vector3(Elements[i].localPosition.x, pos, 0);
             // The collider is divided by the scale so the tap area stays 80 units in parent space
             // whatever the size.
-            Elements[i].GetComponent<BoxCollider>().size = new Vector3(80.0f / ra, 80.0f / ra, 0.0f);
+            Elements[i].GetComponent<BoxCollider>().size = new Vector3(80.0f / scale, 80.0f / scale, 0.0f);
         }
         if (Input.GetMouseButtonUp(0))
         {

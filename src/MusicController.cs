@@ -56,7 +56,7 @@ public class MusicController : MonoBehaviour {
         string fileName = String.Format("audioFile{0}.wav", fileNum);
         Debug.Log("Start Rec: file = " + fileName);
         Output += "Start record. File: " + fileName + "\n";
-        AudioRecorderAndroid.startRecording(GetDataPatch() + "/" + fileName);
+        AudioRecorderAndroid.startRecording(GetDataPath() + "/" + fileName);
     }
 
     public void StopRecording()
@@ -154,7 +154,7 @@ public class MusicController : MonoBehaviour {
         Source.Play();
     }
     
-    public static string GetDataPatch()
+    public static string GetDataPath()
     {   
         string result = null;
         switch (Application.platform)

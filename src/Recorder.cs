@@ -3,7 +3,7 @@ using UnityEngine;
 public class Recorder : MonoBehaviour {
 
     /** Get where to start the Read    ***/    
-    private int offest;    
+    private int offset;    
     /// <summary>
     /// Nothing in this class reads or writes these fields, and Update and PrepareData do nothing.
     /// </summary>

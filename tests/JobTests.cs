@@ -220,7 +220,7 @@ public class JobTests
         Assert.Equal("0", State);
         Assert.False(Source.isPlaying);
         Assert.True(z.PlayButton.activeInHierarchy && !z.StopButton.activeInHierarchy);
-        Directory.Delete(MusicController.GetDataPatch(), true);
+        Directory.Delete(MusicController.GetDataPath(), true);
         Record(1f);
         Run(0.1f);
         Assert.Matches("StopRecord: .*Sources", music.Output);
